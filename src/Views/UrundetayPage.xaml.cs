@@ -12,6 +12,7 @@ using Microsoft.Maui.Storage;
 using BarcodeScanner.Mobile;
 using CommunityToolkit.Maui.Converters;
 using Newtonsoft.Json;
+using CommunityToolkit.Maui.Views;
 
 namespace JalvoNix.Views;
 
@@ -47,6 +48,8 @@ public partial class UrundetayPage : ContentPage
         EdtBarkod.Text = urn.Barkod;
         EdtUrunAdi.Text = urn.Aciklama + " " + urn.Aciklama2;
         EdtMevcut.Text = urn.Toplammiktar.ToString();
+        datagridmiktar.ItemsSource = urn.Miktarlar;
+        datagridfiyat.ItemsSource = urn.Fiyatlar;
     }
     private async void EdtBarkod_KeyDown(object sender, EventArgs e)
     {
@@ -92,7 +95,11 @@ public partial class UrundetayPage : ContentPage
 
     private async void BtnUrunListesi_Clicked(object sender, EventArgs e)
     {
-        await Navigation.PushAsync(new UrunsecPage());
+        if (await this.ShowPopupAsync(new UrunListesiDialog()) is int urunid)
+        {
+            _urunId = urunid;
+            UpdateData();
+        }
     }
 
     private void OnBtnOrtakdosyaAdd(object sender, EventArgs e)
@@ -217,7 +224,7 @@ public partial class UrundetayPage : ContentPage
         dp.DDepolamaEvrakId = item.DDepolamaEvrakId;
         dp.KGDepoId = item.KGDepoId;
         dp.UrunId = _urunId;
-        dp.SKgIslemId = Convert.ToInt32(((DevExpress.Maui.Editors.ComboBoxEdit)EdtGCIslemTuru).SelectedValue);
+        dp.SKgIslemId = ((DevExpress.Maui.Editors.ComboBoxEdit)EdtGCIslemTuru).SelectedIndex;
         // Here the quantity is read from the editor's numeric Value, not its text.
         dp.Miktar = Convert.ToDecimal(((DevExpress.Maui.Editors.NumericEdit)EdtGCMiktar).Value);
 

@@ -1,7 +1,6 @@
 using CommunityToolkit.Maui.Views;
 using DevExpress.Maui.DataGrid;
 using JalvoNix.Lib;
-using JalvoNix.Views.PageHelper;
 using Newtonsoft.Json;
 using System.Net.Http.Headers;
 

@@ -30,6 +30,6 @@ public partial class UrunlerPage : ContentPage
     }
     private async void OnBtnUrunDetay(object sender, EventArgs e)
     {
-        await Navigation.PushAsync(new UrundetayPage());
+        await Navigation.PushAsync(new UrundetayPage(0));
     }
 }

@@ -1,0 +1,9 @@
+namespace JalvoNix.Views;
+
+public partial class FirmalarPage : ContentPage
+{
+    public FirmalarPage()
+    {
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,9 @@
+namespace JalvoNix.Views;
+
+public partial class SayimPage : ContentPage
+{
+    public SayimPage()
+    {
+        InitializeComponent();
+    }
+}
