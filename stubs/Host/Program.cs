@@ -1,0 +1,15 @@
+// The phone's text screen: JalvoNix on the stand-in phone, shown and used from a terminal.
+using JalvoNix.Host;
+
+var klasor = args.Length > 0 ? args[0] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".jalvonix-telefon");
+using var telefon = new Telefon(klasor);
+var ekran = new Ekran(telefon);
+while (true)
+{
+    Console.WriteLine(ekran.Yazi());
+    Console.Write("> ");
+    var satir = Console.ReadLine();
+    if (satir == null || satir.Trim() == "quit")
+        break;
+    Console.WriteLine(ekran.Komut(satir));
+}
