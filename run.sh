@@ -8,7 +8,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 export SUNUCU_PORT=${SUNUCU_PORT:-8383}
 mkdir -p .telefon
-dotnet build tests/JalvoNix.Tests -nologo -v q -clp:ErrorsOnly
+dotnet build tests/JalvoNix.Tests -nologo -v q -tl:off -clp:ErrorsOnly
 rm -f .telefon/sunucu.pem
 dotnet stubs/Server/bin/Debug/net10.0/Server.dll "$SUNUCU_PORT" .telefon/sunucu.pem > .telefon/sunucu.log 2>&1 &
 sunucu=$!

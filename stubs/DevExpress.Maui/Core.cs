@@ -7,6 +7,13 @@ using Microsoft.Maui.Hosting;
 [assembly: XmlnsDefinition("http://schemas.devexpress.com/maui", "DevExpress.Maui.Controls")]
 [assembly: XmlnsDefinition("http://schemas.devexpress.com/maui", "DevExpress.Maui.CollectionView")]
 [assembly: XmlnsDefinition("http://schemas.devexpress.com/maui", "DevExpress.Maui.DataGrid")]
+// The pages also name the package's assemblies one by one; this one assembly answers for each of them.
+[assembly: XmlnsDefinition("clr-namespace:DevExpress.Maui.Core;assembly=DevExpress.Maui.Core", "DevExpress.Maui.Core")]
+[assembly: XmlnsDefinition("clr-namespace:DevExpress.Maui.Core;assembly=DevExpress.Maui.Controls", "DevExpress.Maui.Core")]
+[assembly: XmlnsDefinition("clr-namespace:DevExpress.Maui.Controls;assembly=DevExpress.Maui.Controls", "DevExpress.Maui.Controls")]
+[assembly: XmlnsDefinition("clr-namespace:DevExpress.Maui.Editors;assembly=DevExpress.Maui.Editors", "DevExpress.Maui.Editors")]
+[assembly: XmlnsDefinition("clr-namespace:DevExpress.Maui.DataGrid;assembly=DevExpress.Maui.DataGrid", "DevExpress.Maui.DataGrid")]
+[assembly: XmlnsDefinition("clr-namespace:DevExpress.Maui.CollectionView;assembly=DevExpress.Maui.CollectionView", "DevExpress.Maui.CollectionView")]
 
 namespace DevExpress.Maui
 {

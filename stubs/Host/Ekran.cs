@@ -71,7 +71,7 @@ public class Ekran
                 return;
             case TabView tv:
                 Ekle(sb, girinti, tv, "Sekmeler: " + string.Join("  ", tv.Items.Select((t, k) =>
-                    $"{_ogeler.Count}.{k + 1} {t.HeaderText}{(k == tv.SelectedItemIndex ? "*" : "")}")), tv.Items);
+                    $"{_ogeler.Count + 1}.{k + 1} {t.HeaderText}{(k == tv.SelectedItemIndex ? "*" : "")}")), tv.Items);
                 Gez(tv.Content, sb, girinti);
                 return;
             case ItemsView iv:
