@@ -1,4 +1,7 @@
+using System.Text;
 using JalvoNix.Host;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -45,6 +48,35 @@ public abstract class Uygulama : IDisposable
     protected string Uyari(bool kabul = false) => Telefon.Cevapla(kabul).ToString();
 
     protected string Sayfa => Telefon.UstSayfa.Title;
+
+    static string _jeton;
+
+    /// <summary>Calls the server stand-in directly, as the seed user: test data, and what the server holds.</summary>
+    protected static JObject Api(string yol, object govde)
+    {
+        using var client = new HttpClient();
+        var adres = $"https://127.0.0.1:{Port}/evdaria/mobil/";
+        _jeton ??= JObject.Parse(client.PostAsync(adres + "login", Json(new { kullaniciadi = "demo", sifre = "1234" })).Result
+            .Content.ReadAsStringAsync().Result)["token"]!.ToString();
+        client.DefaultRequestHeaders.Authorization = new("Bearer", _jeton);
+        return JObject.Parse(client.PostAsync(adres + yol, Json(govde)).Result.Content.ReadAsStringAsync().Result);
+    }
+
+    static StringContent Json(object o) => new(JsonConvert.SerializeObject(o), Encoding.UTF8, "application/json");
+
+    /// <summary>A new product on the server with a barcode of its own; returns the barcode.</summary>
+    protected static string UrunOlustur(string ad, decimal giris = 0)
+    {
+        var barkod = "T" + Guid.NewGuid().ToString("N")[..12];
+        Api("urun/create", new { urunadi = ad, barkod, stokgrubu = "Test", alisfiyati = 10, satisfiyati = 15 });
+        if (giris > 0)
+            Api("urun/stokgc", new { stokid = StokId(barkod), skgislemid = 0, miktar = giris });
+        return barkod;
+    }
+
+    protected static int StokId(string barkod) => (int)Api("urun/uruncagir", new { barkod })["data"]!["id"]!;
+
+    protected static decimal Stok(string barkod) => (decimal)Api("urun/uruncagir", new { barkod })["data"]!["miktar"]!;
 
     public void Dispose()
     {
