@@ -246,8 +246,15 @@ public class Ekran
     }
 
     /// <summary>Taps the thing whose text holds metin, or types deger into it.</summary>
-    public string Dokun(string metin, string deger = null) => Komut(deger == null ? $"{No(metin)}" : $"{No(metin)} {deger}");
+    public void Dokun(string metin, string deger = null) => Yap(deger == null ? $"{No(metin)}" : $"{No(metin)} {deger}");
 
     /// <summary>Picks choice, row or tab k (from 1) of the thing whose text holds metin.</summary>
-    public string Sec(string metin, int k) => Komut($"{No(metin)}.{k}");
+    public void Sec(string metin, int k) => Yap($"{No(metin)}.{k}");
+
+    void Yap(string komut)
+    {
+        var sonuc = Komut(komut);
+        if (sonuc != "")
+            throw new InvalidOperationException(sonuc);
+    }
 }
