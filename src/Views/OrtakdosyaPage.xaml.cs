@@ -1,4 +1,4 @@
-using CommunityToolkit.Maui.Views;
+using DevExpress.Maui.Editors;
 using JalvoNix.Models;
 
 namespace JalvoNix.Views;
@@ -7,7 +7,7 @@ namespace JalvoNix.Views;
 /// The shared file: a barcode read from the product cache adds its quantity, merged by product, and
 /// the line count and total are shown.
 /// </summary>
-public partial class OrtakdosyaPage : ContentPage
+public partial class OrtakdosyaPage : OnbellekOkumaSayfasi
 {
     public OrtakdosyaPage()
     {
@@ -22,28 +22,10 @@ public partial class OrtakdosyaPage : ContentPage
         datagrid.ItemsSource = await App.nhdatabase.GetOrtakdosyaItemsAsync();
     }
 
-    private async void BtnKamera_Clicked(object sender, EventArgs e)
-    {
-        if (await this.ShowPopupAsync(new BarcodeScanDialog()) is string barkod)
-        {
-            EdtBarkod.Text = barkod;
-            Ekle(barkod);
-        }
-    }
+    protected override TextEdit BarkodAlani => EdtBarkod;
 
-    private void EdtBarkod_KeyDown(object sender, EventArgs e)
+    protected override void Ekle(OnbellekurunModel urun)
     {
-        Ekle(EdtBarkod.Text);
-    }
-
-    async void Ekle(string barkod)
-    {
-        var urun = await App.nhdatabase.GetOnbellekurunBarkodAsync(barkod);
-        if (urun == null)
-        {
-            await DisplayAlert("Hata", "Ürün Bulunamadı", "OK");
-            return;
-        }
         Listele(App.nhdatabase.SaveOrtakdosyaItemAsync(new OrtakdosyaModel
         {
             Stokid = urun.Stokid,
@@ -52,7 +34,6 @@ public partial class OrtakdosyaPage : ContentPage
             Miktar = (int)(EdtMiktar.Value ?? 1),
             IslemTarihi = DateTime.Now
         }));
-        EdtBarkod.Text = string.Empty;
     }
 
     private async void OnBtnSilClicked(object sender, EventArgs e)

@@ -1,4 +1,4 @@
-using CommunityToolkit.Maui.Views;
+using DevExpress.Maui.Editors;
 using JalvoNix.Models;
 
 namespace JalvoNix.Views;
@@ -6,7 +6,7 @@ namespace JalvoNix.Views;
 /// <summary>
 /// The shipment slip: each barcode read from the product cache adds its own line, kept on the phone.
 /// </summary>
-public partial class SevkfisiPage : ContentPage
+public partial class SevkfisiPage : OnbellekOkumaSayfasi
 {
     public SevkfisiPage()
     {
@@ -19,37 +19,18 @@ public partial class SevkfisiPage : ContentPage
         datagrid.ItemsSource = await App.nhdatabase.GetSevkfisiItemsAsync();
     }
 
-    private async void BtnKamera_Clicked(object sender, EventArgs e)
-    {
-        if (await this.ShowPopupAsync(new BarcodeScanDialog()) is string barkod)
-        {
-            EdtBarkod.Text = barkod;
-            Ekle(barkod);
-        }
-    }
+    protected override TextEdit BarkodAlani => EdtBarkod;
 
-    private void EdtBarkod_KeyDown(object sender, EventArgs e)
+    protected override async void Ekle(OnbellekurunModel urun)
     {
-        Ekle(EdtBarkod.Text);
-    }
-
-    async void Ekle(string barkod)
-    {
-        var urun = await App.nhdatabase.GetOnbellekurunBarkodAsync(barkod);
-        if (urun == null)
-        {
-            await DisplayAlert("Hata", "Ürün Bulunamadı", "OK");
-            return;
-        }
         await App.nhdatabase.SaveSevkfisiItemAsync(new SevkfisiModel
-        {
+            {
             Stokid = urun.Stokid,
             Barkod = urun.Barkod,
             Urunadi = urun.Urunadi,
             Miktar = (int)(EdtMiktar.Value ?? 1),
             IslemTarihi = DateTime.Now
         });
-        EdtBarkod.Text = string.Empty;
         Listele();
     }
 
