@@ -88,7 +88,7 @@ namespace DevExpress.Maui.CollectionView
         {
             base.OnPropertyChanged(propertyName);
             if (propertyName == nameof(SelectedItem))
-                CurrentIndex = SelectedItem == null ? -1 : ItemsSource.Cast<object>().ToList().IndexOf(SelectedItem);
+                CurrentIndex = ItemsSource?.Cast<object>().ToList().IndexOf(SelectedItem) ?? -1;
         }
     }
 }

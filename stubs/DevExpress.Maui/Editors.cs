@@ -49,14 +49,13 @@ namespace DevExpress.Maui.Editors
 
     /// <summary>
     /// A choice from ItemsSource. DisplayMember names the property shown, ValueMember the one given as
-    /// SelectedValue; a SelectedItem set before the items is chosen once they arrive.
+    /// SelectedValue; a SelectedItem set before the items counts once they arrive.
     /// </summary>
     public class ComboBoxEdit : View
     {
-        public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(IList), typeof(ComboBoxEdit), null,
-            propertyChanged: (b, o, n) => ((ComboBoxEdit)b).SecimiYenile());
+        public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(IList), typeof(ComboBoxEdit));
         public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(ComboBoxEdit), null,
-            BindingMode.TwoWay, propertyChanged: (b, o, n) => ((ComboBoxEdit)b).SecimiYenile());
+            BindingMode.TwoWay, propertyChanged: (b, o, n) => ((ComboBoxEdit)b).SelectionChanged?.Invoke(b, EventArgs.Empty));
 
         public string LabelText { get; set; }
         public string PlaceholderText { get; set; }
@@ -82,11 +81,5 @@ namespace DevExpress.Maui.Editors
 
         static object Uye(object item, string member) =>
             item == null || string.IsNullOrEmpty(member) ? item : item.GetType().GetProperty(member)?.GetValue(item);
-
-        void SecimiYenile()
-        {
-            if (SelectedIndex >= 0 || ItemsSource == null)
-                SelectionChanged?.Invoke(this, EventArgs.Empty);
-        }
     }
 }
