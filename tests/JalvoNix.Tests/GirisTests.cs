@@ -73,6 +73,17 @@ public class GirisTests : Uygulama
         Assert.False(Telefon.Calistir(() => Preferences.Default.ContainsKey("EdtPassword")));
         Assert.Equal("1234", Telefon.Calistir(() => SecureStorage.Default.GetAsync("EdtPassword").Result));
 
+        // A password left in plain preferences is moved into SecureStorage at start.
+        Telefon.Calistir(() =>
+        {
+            SecureStorage.Default.Remove("EdtPassword");
+            Preferences.Default.Set("EdtPassword", "1234");
+        });
+        Baslat();
+        Assert.Contains("Şifre: ****", Ekran.Yazi());
+        Assert.False(Telefon.Calistir(() => Preferences.Default.ContainsKey("EdtPassword")));
+        Assert.Equal("1234", Telefon.Calistir(() => SecureStorage.Default.GetAsync("EdtPassword").Result));
+
         Ekran.Dokun("[x]");
         Ekran.Dokun("(Giriş)");
         Baslat();

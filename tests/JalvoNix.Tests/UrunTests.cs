@@ -112,6 +112,20 @@ public class UrunTests : Uygulama
 
         Ekran.Dokun("Barkod", "yok-" + barkod);
         Assert.Contains("Ürün Bulunamadı", Uyari());
+        Ekran.Dokun("liste.png");
+        Ekran.Dokun("Ara", barkod);
+        Ekran.Dokun("(Listele)");
+        Ekran.Sec("Liste (", 1);
+        Assert.Contains("Hareketli Ürün", Ekran.Yazi());
+        Ekran.Dokun("Barkod", "yok-" + barkod);
+        Uyari();
+        Ekran.Dokun("camera.png");
+        Ekran.Dokun("Kamera", barkod);
+        Assert.Contains("Hareketli Ürün", Ekran.Yazi());
+        Assert.Contains("Liste (2 satır)", Ekran.Yazi());
+
+        Ekran.Dokun("Barkod", "yok-" + barkod);
+        Uyari();
         Ekran.Sec("Tarih Aralığı", 1);
         Assert.Contains("Lütfen Ürün Seçiniz", Uyari());
     }
