@@ -10,15 +10,6 @@ public class MusteriTests : Uygulama
         Ekran.Dokun(kutu);
     }
 
-    /// <summary>Picks a customer in MusteriListesiDialog by a search text.</summary>
-    void MusteriSec(string ara)
-    {
-        Ekran.Dokun("(Müşteri Seç)");
-        Ekran.Dokun("Ara", ara);
-        Ekran.Dokun("(Listele)");
-        Ekran.Sec("Liste (", 1);
-    }
-
     [Fact]
     public void MusteriEkle_KaydederVeKapanir_SeciciBulur()
     {
@@ -31,7 +22,7 @@ public class MusteriTests : Uygulama
         Assert.Equal("Müşteriler", Sayfa);
 
         Ekran.Dokun("Musteri Kartı");
-        MusteriSec(kodu);
+        ListedenSec("(Müşteri Seç)", kodu);
         Assert.Contains($"Ünvanı: Deneme Ticaret {kodu}", Ekran.Yazi());
     }
 
@@ -71,7 +62,7 @@ public class MusteriTests : Uygulama
         Ac("Musteri Hareketi");
         Ekran.Dokun("Başlangıç Tarihi", "01.03.2026");
         Ekran.Dokun("Bitiş Tarihi", "20.03.2026");
-        MusteriSec("M001");
+        ListedenSec("(Müşteri Seç)", "M001");
         var ekran = Ekran.Yazi();
         Assert.Contains("Liste (2 satır)", ekran);
         Assert.Contains("Satış Faturası | 02.03.2026 | 1.500,00 | F-0001", ekran);

@@ -54,10 +54,7 @@ public class UrunDetayTests : Uygulama
     public void UrunListesi_SecilenUrunuYukler_MiktarVeFiyatSekmeleri()
     {
         var barkod = Ac();
-        Ekran.Dokun("liste.png");
-        Ekran.Dokun("Ara", barkod);
-        Ekran.Dokun("(Listele)");
-        Ekran.Sec("Liste (", 1);
+        ListedenSec("liste.png", barkod);
         Assert.Contains($"Barkodlar={barkod}  UrunAdi=Detay Ürün  Miktar=10", Ekran.Yazi());
         Ekran.Sec("Sekmeler", 2);
         Assert.Contains("Baslik=Alış  Fiyat=10", Ekran.Yazi());

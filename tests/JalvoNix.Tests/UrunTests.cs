@@ -71,10 +71,7 @@ public class UrunTests : Uygulama
         Ekran.Dokun("Barkod", "yok-" + barkod);
         Assert.Contains("Ürün Bulunamadı", Uyari());
 
-        Ekran.Dokun("liste.png");
-        Ekran.Dokun("Ara", barkod);
-        Ekran.Dokun("(Listele)");
-        Ekran.Sec("Liste (", 1);
+        ListedenSec("liste.png", barkod);
         Assert.Contains("Seçilen Ürün", Ekran.Yazi());
         Ekran.Dokun("Miktar", "0");
         Ekran.Dokun("(Listeye Ekle)");
@@ -112,10 +109,7 @@ public class UrunTests : Uygulama
 
         Ekran.Dokun("Barkod", "yok-" + barkod);
         Assert.Contains("Ürün Bulunamadı", Uyari());
-        Ekran.Dokun("liste.png");
-        Ekran.Dokun("Ara", barkod);
-        Ekran.Dokun("(Listele)");
-        Ekran.Sec("Liste (", 1);
+        ListedenSec("liste.png", barkod);
         Assert.Contains("Hareketli Ürün", Ekran.Yazi());
         Ekran.Dokun("Barkod", "yok-" + barkod);
         Uyari();

@@ -44,6 +44,15 @@ public abstract class Uygulama : IDisposable
         Assert.Contains("Firmalar", Ekran.Yazi());
     }
 
+    /// <summary>Opens a picker dialog with the thing whose text holds acan, searches ara and picks the first row.</summary>
+    protected void ListedenSec(string acan, string ara)
+    {
+        Ekran.Dokun(acan);
+        Ekran.Dokun("Ara", ara);
+        Ekran.Dokun("(Listele)");
+        Ekran.Sec("Liste (", 1);
+    }
+
     /// <summary>Answers the alert the screen shows and returns its text.</summary>
     protected string Uyari(bool kabul = false) => Telefon.Cevapla(kabul).ToString();
 
