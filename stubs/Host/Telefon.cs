@@ -8,7 +8,6 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Handlers;
-using Newtonsoft.Json;
 
 namespace JalvoNix.Host;
 
@@ -153,13 +152,7 @@ public sealed partial class Telefon : IDisposable
         var son = DateTime.UtcNow.AddSeconds(saniye);
         while (DateTime.UtcNow < son)
         {
-            var bekleyen = Calistir(() =>
-            {
-                Bagla(Pencere.Page);
-                foreach (var m in Pencere.Navigation.ModalStack)
-                    Bagla(m);
-                return Pencere.Navigation.ModalStack.Count + Uyarilar.Count;
-            });
+            var bekleyen = Calistir(() => Pencere.Navigation.ModalStack.Count + Uyarilar.Count);
             if (_kuyruk.Count == 0 && Volatile.Read(ref _isler) <= bekleyen)
             {
                 Thread.Sleep(20);
@@ -268,14 +261,12 @@ public sealed partial class Telefon : IDisposable
     {
         static readonly PropertyMapper<IWindow, PencereHandler> Harita = new(ElementMapper)
         {
-            [nameof(IWindow.Content)] = (h, w) => Telefonu(h).Bagla(((Window)w).Page),
+            [nameof(IWindow.Content)] = (h, w) => Aktif.Bagla(((Window)w).Page),
         };
 
         public PencereHandler() : base(Harita) { }
         protected override object CreatePlatformElement() => new object();
     }
-
-    static Telefon Telefonu(IElementHandler h) => Aktif;
 
     sealed class SayfaHandler : ViewHandler<IView, object>
     {
@@ -292,7 +283,7 @@ public sealed partial class Telefon : IDisposable
             {
                 var istek = (NavigationRequest)arg!;
                 foreach (var p in istek.NavigationStack)
-                    Telefonu(h).Bagla((Page)p);
+                    Aktif.Bagla((Page)p);
                 Aktif._kuyruk.Add(() => v.NavigationFinished(istek.NavigationStack));
             },
         };
