@@ -82,14 +82,14 @@ public class Ekran
                 return;
             case View v when v.GestureRecognizers.OfType<TapGestureRecognizer>().Any():
                 var metin = new StringBuilder();
-                Gez(v, metin, "", icinde: true);
+                AltlariniGez(v, metin, "");
                 Ekle(sb, girinti, v, metin.ToString().ReplaceLineEndings(" ").Trim());
                 return;
         }
-        Gez(e, sb, girinti, icinde: true);
+        AltlariniGez(e, sb, girinti);
     }
 
-    void Gez(Element e, StringBuilder sb, string girinti, bool icinde)
+    void AltlariniGez(Element e, StringBuilder sb, string girinti)
     {
         IEnumerable<Element> cocuklar = e switch
         {

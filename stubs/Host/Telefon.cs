@@ -15,7 +15,6 @@ namespace JalvoNix.Host;
 public class Uyari
 {
     internal AlertArguments Arguman;
-    public Page Sayfa { get; init; }
     public string Baslik => Arguman.Title;
     public string Mesaj => Arguman.Message;
     public string Kabul => Arguman.Accept;
@@ -102,7 +101,7 @@ public sealed partial class Telefon : IDisposable
 
     Task<bool> UyariGoster(Page sayfa, AlertArguments arguman)
     {
-        lock (Uyarilar) Uyarilar.Add(new Uyari { Sayfa = sayfa, Arguman = arguman });
+        lock (Uyarilar) Uyarilar.Add(new Uyari { Arguman = arguman });
         return arguman.Result.Task;
     }
 
