@@ -172,13 +172,13 @@ public class Ekran
             var m = Regex.Match(satir, @"^(\d+)(?:\.(\d+))?(?:\s+(.*))?$");
             var oge = m.Success ? _ogeler.FirstOrDefault(o => o.No == int.Parse(m.Groups[1].Value)) : null;
             if (oge == null)
-                return "Anlaşılmadı: n, n metin, n.k, back, quit";
+                return "Anlaşılmadı: n, n metin, n \"\", n.k, back, quit";
             _telefon.Calistir(() =>
             {
                 if (m.Groups[2].Success)
                     Sec(oge, int.Parse(m.Groups[2].Value) - 1);
                 else if (m.Groups[3].Success)
-                    Yaz(oge.Eleman, m.Groups[3].Value);
+                    Yaz(oge.Eleman, m.Groups[3].Value == "\"\"" ? "" : m.Groups[3].Value);
                 else
                     Dokun(oge.Eleman);
             });

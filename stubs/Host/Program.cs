@@ -12,4 +12,10 @@ while (true)
     if (satir == null || satir.Trim() == "quit")
         break;
     Console.WriteLine(ekran.Komut(satir));
+    // An exception that escapes the app's handlers ends the app, as on a phone.
+    if (telefon.Hatalar.Count > 0)
+    {
+        Console.WriteLine("Uygulama kapandı: " + telefon.Hatalar[0]);
+        break;
+    }
 }
