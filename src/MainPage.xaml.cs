@@ -213,15 +213,15 @@ namespace JalvoNix
                     }
                     catch (HttpRequestException e) 
                     {
-                        
+                        await DisplayAlert("Hata", e.Message, "OK");
                     }
                     catch (Newtonsoft.Json.JsonException e)
                     {
-
+                        await DisplayAlert("Hata", e.Message, "OK");
                     }
                     catch (Exception e) 
                     {
-                        
+                        await DisplayAlert("Hata", e.Message, "OK");
                     }
                     
                 }

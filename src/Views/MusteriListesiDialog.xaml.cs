@@ -68,17 +68,16 @@ public partial class MusteriListesiDialog : Popup
         }
         catch (HttpRequestException httpEx)
         {
-            // Errors are shown by overwriting the search box text, so the next search sends the
-            // error message as its query.
-            EdtAra.Text = httpEx.Message;
+            // Errors are shown in an alert; the search box keeps the user's query.
+            await Application.Current.MainPage.DisplayAlert("Hata", httpEx.Message, "OK");
         }
         catch (JsonException jsonEx)
         {
-            EdtAra.Text = jsonEx.Message;
+            await Application.Current.MainPage.DisplayAlert("Hata", jsonEx.Message, "OK");
         }
         catch (Exception ex)
         {
-            EdtAra.Text = ex.Message;
+            await Application.Current.MainPage.DisplayAlert("Hata", ex.Message, "OK");
         }
     }
 

@@ -21,8 +21,8 @@ public partial class UrunListesiDialog : Popup
 	}
     /// <summary>
     /// Posts the search text with the current user's bearer token to urun/list and binds the
-    /// returned products to the grid. Any failure message is written into the search box, so the
-    /// error appears where the user typed.
+    /// returned products to the grid. Any failure message is shown in an alert; the search box
+    /// keeps the user's query.
     /// </summary>
     private async Task LoadPostsAsync()
     {
@@ -59,17 +59,17 @@ public partial class UrunListesiDialog : Popup
         }
         catch (HttpRequestException ex)
         {
-            EdtAra.Text = ex.Message;
+            await Application.Current.MainPage.DisplayAlert("Hata", ex.Message, "OK");
             return;
         }
         catch (JsonException ex)
         {
-            EdtAra.Text = ex.Message;
+            await Application.Current.MainPage.DisplayAlert("Hata", ex.Message, "OK");
             return;
         }
         catch (Exception ex)
         {
-            EdtAra.Text = ex.Message;
+            await Application.Current.MainPage.DisplayAlert("Hata", ex.Message, "OK");
             return;
         }
     }

@@ -59,10 +59,10 @@ public partial class UrundetayPage : ContentPage
         urn = new clsDalritro().ReadFromBarcode(EdtBarkod.Text);
         if (urn.bSuccess == false)
         {
-            // If the handler runs under either of these two generated names, the log entry is
-            // still recorded as EdtBarkod_KeyDown. This keeps every barcode lookup failure under
-            // one method name.
-            clsLogger.Log(GetType(), (MethodBase.GetCurrentMethod().Name == "<SetOnKeyDown>b__7_1" ? "EdtBarkod_KeyDown" : (MethodBase.GetCurrentMethod().Name == "<EvtKeyDown>b__21_1" ? "EdtBarkod_KeyDown" : MethodBase.GetCurrentMethod().Name)), urn.ErrorMessage);
+            // Whatever generated name the handler runs under (in this async handler it is the state
+            // machine's MoveNext), the log entry is recorded as EdtBarkod_KeyDown. This keeps every
+            // barcode lookup failure under one method name.
+            clsLogger.Log(GetType(), (MethodBase.GetCurrentMethod().Name == "<SetOnKeyDown>b__7_1" ? "EdtBarkod_KeyDown" : (MethodBase.GetCurrentMethod().Name == "<EvtKeyDown>b__21_1" ? "EdtBarkod_KeyDown" : nameof(EdtBarkod_KeyDown))), urn.ErrorMessage);
             await DisplayAlert("Hata Mesajı", urn.ErrorMessage, "OK");
             return;
         }
@@ -203,9 +203,8 @@ public partial class UrundetayPage : ContentPage
         }
         using (var streamWriter = new StreamWriter(dosyayolu))
         {
-            // Unlike the shared file, only one barcode is written: the one at the selected row's
-            // index.
-            streamWriter.WriteLine(item.Barkodlar[dataGrid.CurrentIndex]);
+            // Unlike the shared file, only one barcode is written: the selected row's first one.
+            streamWriter.WriteLine(item.Barkodlar.FirstOrDefault());
             streamWriter.WriteLine(item.UrunAdi);
             streamWriter.WriteLine(item.Miktar);
         }

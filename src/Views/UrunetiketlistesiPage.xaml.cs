@@ -93,12 +93,12 @@ public partial class UrunetiketlistesiPage : ContentPage
         }
 
         // The quantity comes from the numeric editor and is truncated to an int, so 2.7 is sent as
-        // 2.
+        // 2; an empty editor sends 0, which the server refuses.
         var model = new EtiketListesiRequestModel
         {
             Barkod = _urunResponse.Barkod,
             StokId = _urunResponse.Id,
-            Miktar = (int)EdtMiktar.Value!,
+            Miktar = (int)(EdtMiktar.Value ?? 0),
             Islemnoktasi = GblVrbs.nhuser.IslemNoktasi,
             Kullaniciid = GblVrbs.nhuser.KullaniciId,
         };

@@ -60,7 +60,7 @@ public partial class UrunhareketiPage : ContentPage
         if (response != null)
              stokid = Convert.ToInt32(response);
         else
-            stokid = 0;
+            return;
         _uruncagir("" ,stokid);
     }
     private async void OnSelectedValue(object sender, EventArgs e)

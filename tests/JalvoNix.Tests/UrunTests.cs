@@ -76,6 +76,9 @@ public class UrunTests : Uygulama
         Ekran.Dokun("Miktar", "0");
         Ekran.Dokun("(Listeye Ekle)");
         Assert.Equal("Hata: Miktar en az 1 olmalı [OK]", Uyari());
+        Ekran.Dokun("Miktar", "\"\"");
+        Ekran.Dokun("(Listeye Ekle)");
+        Assert.Equal("Hata: Miktar en az 1 olmalı [OK]", Uyari());
 
         Ekran.Dokun("Barkod", "yok-" + barkod);
         Uyari();
