@@ -162,9 +162,9 @@ public partial class UrundetayPage : ContentPage
         dp.KGDepoId = item.KGDepoId;
         dp.UrunId = _urunId;
         dp.SHareketTipId = item.SHareketTipId;
-        // The shipment quantity comes from the editor's text. Convert.ToDecimal throws on text it
-        // cannot parse and does not show the alert path.
-        dp.Miktar = Convert.ToDecimal(EdtSevkMiktar.Text);
+        // The shipment quantity comes from the editor's numeric Value; an empty editor sends 0,
+        // which the server refuses.
+        dp.Miktar = Convert.ToDecimal(EdtSevkMiktar.Value);
         // The service result replaces dp. Only its bSuccess and ErrorMessage are checked
         // afterwards.
         dp = new clsDalritro().AddStokSevkEvrak(dp);

@@ -21,7 +21,7 @@ namespace DevExpress.Maui.Editors
     public class NumericEdit : TextEdit
     {
         public static readonly BindableProperty ValueProperty = BindableProperty.Create(nameof(Value), typeof(decimal?), typeof(NumericEdit), null,
-            propertyChanged: (b, o, n) => ((NumericEdit)b).Text = ((decimal?)n)?.ToString(CultureInfo.InvariantCulture));
+            propertyChanged: (b, o, n) => ((NumericEdit)b).Text = ((decimal?)n)?.ToString(CultureInfo.InvariantCulture) ?? "");
 
         public NumericEdit() => Keyboard = Keyboard.Numeric;
 

@@ -92,6 +92,8 @@ public class UrunDetayTests : Uygulama
         Uyari();
         Assert.Equal(12, Stok(barkod));
 
+        Islem(1, "\"\"");
+        Assert.Contains("Miktar sıfırdan büyük olmalı", Uyari());
         Islem(1, "2");
         Assert.Contains("Sevk başarılı", Uyari());
         Assert.Equal("Ürünler", Sayfa);
