@@ -1,12 +1,4 @@
-using System.Security.Cryptography;
-
-using CommunityToolkit.Maui.Views;
-
-using DevExpress.Maui.Core;
-
 using Newtonsoft.Json;
-
-using JalvoNix.Lib;
 
 namespace JalvoNix.Views;
 
