@@ -39,54 +39,40 @@ namespace JalvoNix
             // scans can be opened from this menu.
             BarcodeScanner.Mobile.Methods.SetSupportBarcodeFormat(BarcodeScanner.Mobile.BarcodeFormats.All);
             BarcodeScanner.Mobile.Methods.AskForRequiredPermission();
-            this.FindByName<Label>("light").Text = "Light Mode Activated";
+            light.Text = "Light Mode Activated";
         }
         private async void OnBtnFirmalar(object sender, EventArgs e)
         {
-            var button = (sender as Frame).GestureRecognizers[0] as TapGestureRecognizer;
-            var buttonId = button.CommandParameter.ToString();
             await Navigation.PushAsync(new Views.FirmalarPage());
         }
 
         private async void OnBtnOrtakDosya(object sender, System.EventArgs e)
         {
-            var button = (sender as Frame).GestureRecognizers[0] as TapGestureRecognizer;
-            var buttonId = button.CommandParameter.ToString();
             await Navigation.PushAsync(new Views.OrtakdosyaPage());
         }
 
         private async void OnBtnMusteriler(object sender, System.EventArgs e)
         {
-            var button = (sender as Frame).GestureRecognizers[0] as TapGestureRecognizer;
-            var buttonId = button.CommandParameter.ToString();
             await Navigation.PushAsync(new Views.MusterilerPage());
         }
 
         private async void OnBtnSayim(object sender, System.EventArgs e)
         {
-            var button = (sender as Frame).GestureRecognizers[0] as TapGestureRecognizer;
-            var buttonId = button.CommandParameter.ToString();
             await Navigation.PushAsync(new Views.SayimPage());
         }
 
         private async void OnBtnUrunler(object sender, System.EventArgs e)
         {
-            var button = (sender as Frame).GestureRecognizers[0] as TapGestureRecognizer;
-            var buttonId = button.CommandParameter.ToString();
             await Navigation.PushAsync(new Views.UrunlerPage());
         }
 
         private async void OnBtnGunlukKasa(object sender, System.EventArgs e)
         {
-            var button = (sender as Frame).GestureRecognizers[0] as TapGestureRecognizer;
-            var buttonId = button.CommandParameter.ToString();
             await Navigation.PushAsync(new Views.GunlukkasaPage());
         }
 
         private async void OnBtnSevkFisi(object sender, System.EventArgs e)
         {
-            var button = (sender as Frame).GestureRecognizers[0] as TapGestureRecognizer;
-            var buttonId = button.CommandParameter.ToString();
             await Navigation.PushAsync(new Views.SevkfisiPage());
         }
 
@@ -116,22 +102,22 @@ namespace JalvoNix
                 {
                     try
                     {
-                        StringContent content1 = new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(req), Encoding.UTF8, "application/json");
+                        StringContent content = new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(req), Encoding.UTF8, "application/json");
                         // The client is new for each call, so clearing the Accept headers only
                         // guards against handler defaults, and the bearer token is read fresh from
                         // the logged-in user every time.
                         client.DefaultRequestHeaders.Accept.Clear();
                         client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
                         client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", Lib.GblVrbs.nhuser.Token);
-                        var response = await client.PostAsync(Lib.GblVrbs.nhBaseURL + "urun/onbellektoplamsayi", content1);
+                        var response = await client.PostAsync(Lib.GblVrbs.nhBaseURL + "urun/onbellektoplamsayi", content);
                         // EnsureSuccessStatusCode throws on a non-success status, which the
                         // catches below turn into the 0 return; the following check is therefore
                         // always true once reached.
                         response.EnsureSuccessStatusCode();
                         if (response.IsSuccessStatusCode)
                         {
-                            byte[] fileBytes = await response.Content.ReadAsByteArrayAsync();
-                            string responseBody = Encoding.UTF8.GetString(fileBytes);
+                            byte[] responseBytes = await response.Content.ReadAsByteArrayAsync();
+                            string responseBody = Encoding.UTF8.GetString(responseBytes);
                             var rep = Newtonsoft.Json.JsonConvert.DeserializeObject<ResUrunToplamSayi>(responseBody);
                             return rep.ToplamSayi;
                         }
@@ -160,19 +146,19 @@ namespace JalvoNix
         /// </summary>
         async Task<int> OnbellekUrunCagir()
         {
-            var sqliyeVersiyon = await App.nhdatabase.GetOnbellekurunVersiyon();
+            var sqliteVersiyon = await App.nhdatabase.GetOnbellekurunVersiyon();
             var kayitsayisi = await App.nhdatabase.GetOnbellekurunCount();
             // Shows progress in the version label during a download, e.g. "Versiyon : 7  h.sayi
             // 300" after three pages of 100; the tile handler puts the fixed text back once the
             // loop ends.
-            Ed_Versiyon.Text = $"Versiyon : {sqliyeVersiyon}  h.sayi {kayitsayisi}";
+            Ed_Versiyon.Text = $"Versiyon : {sqliteVersiyon}  h.sayi {kayitsayisi}";
             // The request carries only the page size and the local cache version, not an offset.
             // Each round therefore depends on saving the items to change what the next call asks
             // for, via the version read at the start of this method.
             ReqUrunPageBil req = new ReqUrunPageBil()
             {
                 Page_Size = 100,
-                Versiyon = sqliyeVersiyon,
+                Versiyon = sqliteVersiyon,
             };
             using (App.HttpClientHandlerWithSSL handler = new App.HttpClientHandlerWithSSL())
             {
@@ -180,16 +166,16 @@ namespace JalvoNix
                 {
                     try
                     {
-                        StringContent content1 = new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(req), Encoding.UTF8, "application/json");
+                        StringContent content = new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(req), Encoding.UTF8, "application/json");
                         client.DefaultRequestHeaders.Accept.Clear();
                         client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
                         client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", Lib.GblVrbs.nhuser.Token);
-                        var response = await client.PostAsync(Lib.GblVrbs.nhBaseURL + "urun/onbellekuruncagir", content1);
+                        var response = await client.PostAsync(Lib.GblVrbs.nhBaseURL + "urun/onbellekuruncagir", content);
                         response.EnsureSuccessStatusCode();
                         if (response.IsSuccessStatusCode)
                         {
-                            byte[] fileBytes = await response.Content.ReadAsByteArrayAsync();
-                            string responseBody = Encoding.UTF8.GetString(fileBytes);
+                            byte[] responseBytes = await response.Content.ReadAsByteArrayAsync();
+                            string responseBody = Encoding.UTF8.GetString(responseBytes);
                             var rep = Newtonsoft.Json.JsonConvert.DeserializeObject<OnbellekUrunResponse>(responseBody);
                             if (rep.Status)
                             {
@@ -233,14 +219,14 @@ namespace JalvoNix
             // Nothing is downloaded unless the user confirms; the label is reset on both answers.
             if (await DisplayAlert("Onay", "Ürünler Yüklemek İstiyor musunuz?", "Evet", "Hayır"))
             {
-                int rn = 0;
+                int sonuc = 0;
                 // Loops while each call returns 1, i.e. a page arrived with Status true. It stops
                 // on -1 (server said no), or on 0 (any exception or an unsuccessful path). A
                 // server that keeps answering true never ends the loop.
                 do
                 {
-                    rn = await OnbellekUrunCagir();
-                }  while (rn==1);
+                    sonuc = await OnbellekUrunCagir();
+                }  while (sonuc==1);
             }
             Ed_Versiyon.Text = "Versiyon 1.0.0.1";
         }
