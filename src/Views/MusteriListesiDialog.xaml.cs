@@ -20,12 +20,12 @@ public partial class MusteriListesiDialog : Popup
 		InitializeComponent();
 	}
 
-    private async Task LoadPostsAsync()
+    private async Task LoadMusterilerAsync()
     {
         try
         {
 
-            var temp = new MusteriRequest
+            var request = new MusteriRequest
             {
 
                 Ara = EdtAra.Text, 
@@ -36,7 +36,7 @@ public partial class MusteriListesiDialog : Popup
 
             using var handler = new App.HttpClientHandlerWithSSL();
             using var client = new HttpClient(handler);
-            var content = new StringContent(JsonConvert.SerializeObject(temp), System.Text.Encoding.UTF8, "application/json");
+            var content = new StringContent(JsonConvert.SerializeObject(request), System.Text.Encoding.UTF8, "application/json");
 
             client.DefaultRequestHeaders.Accept.Clear();
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
@@ -54,8 +54,8 @@ public partial class MusteriListesiDialog : Popup
             {
                 // The body is read as bytes and decoded as UTF-8 explicitly, whatever charset the
                 // response header declares.
-                var contentString = await response.Content.ReadAsByteArrayAsync();
-                var jsonResponse = System.Text.Encoding.UTF8.GetString(contentString);
+                var responseBytes = await response.Content.ReadAsByteArrayAsync();
+                var jsonResponse = System.Text.Encoding.UTF8.GetString(responseBytes);
 
                 var responseObject = JsonConvert.DeserializeObject<MusteriResponse>(jsonResponse);
 
@@ -100,14 +100,14 @@ public partial class MusteriListesiDialog : Popup
         {
             return;
         }
-        await LoadPostsAsync();
+        await LoadMusterilerAsync();
     }
 
     private async void OnTapConfirmed(object sender, EventArgs e)
     {
         // Only a CarilistModel row closes the popup, returning its ID as the popup result; taps
         // that select nothing leave it open.
-        var row = (datagrid.SelectedItem as CarilistModel);
+        var row = datagrid.SelectedItem as CarilistModel;
          if (row != null)
             await this.CloseAsync(row.ID);
     }

@@ -24,12 +24,12 @@ public partial class UrunListesiDialog : Popup
     /// returned products to the grid. Any failure message is shown in an alert; the search box
     /// keeps the user's query.
     /// </summary>
-    private async Task LoadPostsAsync()
+    private async Task LoadUrunlerAsync()
     {
         try
         {
             // İstek nesnesini oluştur
-            var request = new UrunListesiDialog.UrunRequest
+            var request = new UrunRequest
             {
                 Ara = EdtAra.Text,
             };
@@ -51,8 +51,8 @@ public partial class UrunListesiDialog : Popup
                     // The body is decoded as UTF-8 whatever charset the response header declares.
                     var responseBytes = await response.Content.ReadAsByteArrayAsync();
                     string responseData = Encoding.UTF8.GetString(responseBytes);
-                    UrunResponse? reso = JsonConvert.DeserializeObject<UrunResponse>(responseData);
-                    Urunlists = reso!.data;
+                    UrunResponse? urunResponse = JsonConvert.DeserializeObject<UrunResponse>(responseData);
+                    Urunlists = urunResponse!.data;
                     datagrid.ItemsSource = Urunlists;
                 }
             }
@@ -82,7 +82,7 @@ public partial class UrunListesiDialog : Popup
         }
         else
         {
-            await LoadPostsAsync();
+            await LoadUrunlerAsync();
         }
     }
 
