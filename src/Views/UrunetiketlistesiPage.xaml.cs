@@ -36,10 +36,9 @@ public partial class UrunetiketlistesiPage : ContentPage
         var result = await this.ShowPopupAsync(dialog);
         // The popup returns a stock id as an int on a pick; any other result, such as a dismissal,
         // leaves the current product unchanged.
-        if (result is int)
+        if (result is int stokId)
         {
-            var stokId = (int)result;
-            _uruncagir("", stokId);
+            UrunCagir("", stokId);
         }
     }
     private async void BtnKamera_Clicked(object sender, EventArgs e)
@@ -48,13 +47,13 @@ public partial class UrunetiketlistesiPage : ContentPage
         var result = await this.ShowPopupAsync(barcodescanDialog) as string;
         if (result != null)
         {
-            EdtBarkod.Text = result.ToString();
-            _uruncagir(result.ToString(),0);
+            EdtBarkod.Text = result;
+            UrunCagir(result,0);
         }
     }
     private async void EdtBarkod_KeyDown(object sender, EventArgs e)
     {
-        _uruncagir(EdtBarkod.Text,0);
+        UrunCagir(EdtBarkod.Text,0);
     }
 
     /// <summary>
@@ -62,7 +61,7 @@ public partial class UrunetiketlistesiPage : ContentPage
     /// clears the name and stock fields and nulls the product, so adding is refused until a new
     /// lookup succeeds.
     /// </summary>
-    async void _uruncagir(string barkod, int stokid)
+    async void UrunCagir(string barkod, int stokid)
     {
         _urunResponse = await GblFunc.UrunCagir(barkod, stokid);
         if (_urunResponse != null)

@@ -61,7 +61,7 @@ public partial class UrunhareketiPage : ContentPage
              stokid = Convert.ToInt32(response);
         else
             return;
-        _uruncagir("" ,stokid);
+        UrunCagir("" ,stokid);
     }
     private async void OnSelectedValue(object sender, EventArgs e)
     {
@@ -164,14 +164,14 @@ public partial class UrunhareketiPage : ContentPage
 
                     if (response.IsSuccessStatusCode)
                     {
-                        var respcntt = await response.Content.ReadAsByteArrayAsync();
-                        UrunhrkResponse retval = JsonConvert.DeserializeObject<UrunhrkResponse>(Encoding.UTF8.GetString(respcntt));
+                        var responseBytes = await response.Content.ReadAsByteArrayAsync();
+                        UrunhrkResponse urunhrkResponse = JsonConvert.DeserializeObject<UrunhrkResponse>(Encoding.UTF8.GetString(responseBytes));
 
                         // The list is bound before Status is checked, so whatever Data holds is
                         // shown even when the server reports failure.
-                        urunHrkLists = retval.Data;
+                        urunHrkLists = urunhrkResponse.Data;
                         datagrid.ItemsSource = urunHrkLists;
-                        if (retval.Status == false)
+                        if (urunhrkResponse.Status == false)
                         {
                             await DisplayAlert("Hata", "Hata", "OK");
                         }
@@ -211,13 +211,13 @@ public partial class UrunhareketiPage : ContentPage
             // The scanned code is shown in the barcode field, and then the product is looked up by
             // barcode alone.
             EdtBarkod.Text = result; // Taranan barkodu göster
-            _uruncagir(result, 0);
+            UrunCagir(result, 0);
            
         }
       
     }
 
-    private async void _uruncagir(string barkod, int stokid)
+    private async void UrunCagir(string barkod, int stokid)
     {
 
         // The field is overwritten even when the lookup returns null. After a failed lookup, date
@@ -241,7 +241,7 @@ public partial class UrunhareketiPage : ContentPage
     {
         // Pressing Enter in the barcode field looks the product up by the typed text, with stock
         // id 0.
-        _uruncagir(EdtBarkod.Text, 0);
+        UrunCagir(EdtBarkod.Text, 0);
     }
 
 }
