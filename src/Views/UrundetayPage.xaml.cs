@@ -3,7 +3,6 @@ using JalvoNix.Models;
 using JalvoNix.Helpers;
 using System.Collections.ObjectModel;
 using System.Net.NetworkInformation;
-using System.Reflection;
 using DevExpress.Maui.DataGrid;
 using static Microsoft.Maui.ApplicationModel.Permissions;
 using Microsoft.Maui.ApplicationModel.Communication;
@@ -55,14 +54,10 @@ public partial class UrundetayPage : ContentPage
     {
         if (string.IsNullOrWhiteSpace(EdtBarkod.Text)) return;
 
-        clsUrun urn = new clsUrun();     
-        urn = new clsDalritro().ReadFromBarcode(EdtBarkod.Text);
+        clsUrun urn = new clsDalritro().ReadFromBarcode(EdtBarkod.Text);
         if (urn.bSuccess == false)
         {
-            // Whatever generated name the handler runs under (in this async handler it is the state
-            // machine's MoveNext), the log entry is recorded as EdtBarkod_KeyDown. This keeps every
-            // barcode lookup failure under one method name.
-            clsLogger.Log(GetType(), (MethodBase.GetCurrentMethod().Name == "<SetOnKeyDown>b__7_1" ? "EdtBarkod_KeyDown" : (MethodBase.GetCurrentMethod().Name == "<EvtKeyDown>b__21_1" ? "EdtBarkod_KeyDown" : nameof(EdtBarkod_KeyDown))), urn.ErrorMessage);
+            clsLogger.Log(GetType(), nameof(EdtBarkod_KeyDown), urn.ErrorMessage);
             await DisplayAlert("Hata Mesajı", urn.ErrorMessage, "OK");
             return;
         }
@@ -104,15 +99,14 @@ public partial class UrundetayPage : ContentPage
 
     private void OnBtnOrtakdosyaAdd(object sender, EventArgs e)
     {
-        DevExpress.Maui.CollectionView.DXCollectionView dataGrid = (DevExpress.Maui.CollectionView.DXCollectionView)datagridmiktar;
         // A CurrentIndex of -1 means no storage row is selected. Every action below needs a row,
         // because it reads the row's record and depot ids.
-        if (dataGrid.CurrentIndex == -1)
+        if (datagridmiktar.CurrentIndex == -1)
         {
             DisplayAlert("Uyarı", "Lütfen önce listeden mevcut dosyalarımızdan birini seçiniz.", "Tamam");
             return;
         }
-        clsUrunDataMiktar item = (clsUrunDataMiktar)dataGrid.GetItem(dataGrid.CurrentIndex);
+        clsUrunDataMiktar item = (clsUrunDataMiktar)datagridmiktar.GetItem(datagridmiktar.CurrentIndex);
 
         string rdosyaadi= DataTemplateHelper.GetDepolamaDosyasiAdi(item.DDepolamaEvrakId);      
         // The file is named after the quantity text and placed in a folder per storage record. For
@@ -135,9 +129,9 @@ public partial class UrundetayPage : ContentPage
         {
             // Each barcode writes three lines: the barcode, the product name and the row quantity.
             // A row with no barcodes produces an empty file.
-            foreach (string chk in item.Barkodlar)
+            foreach (string barkod in item.Barkodlar)
             {
-                streamWriter.WriteLine(chk);
+                streamWriter.WriteLine(barkod);
                 streamWriter.WriteLine(item.UrunAdi);
                 streamWriter.WriteLine(item.Miktar);
             }
@@ -149,13 +143,12 @@ public partial class UrundetayPage : ContentPage
     }
     private async void OnBtnSevkAdd(object sender, EventArgs e)
     {
-        DevExpress.Maui.CollectionView.DXCollectionView dataGrid = (DevExpress.Maui.CollectionView.DXCollectionView)datagridmiktar;
-        if (dataGrid.CurrentIndex == -1)
+        if (datagridmiktar.CurrentIndex == -1)
         {
             await DisplayAlert("Uyarı", "Lütfen önce listeden mevcut dosyalarımızdan birini seçiniz.", "Tamam");
             return;
         }
-        clsUrunDataMiktar item = (clsUrunDataMiktar)dataGrid.GetItem(dataGrid.CurrentIndex);
+        clsUrunDataMiktar item = (clsUrunDataMiktar)datagridmiktar.GetItem(datagridmiktar.CurrentIndex);
 
         clsDepo dp = new clsDepo();
         dp.DDepolamaEvrakId = item.DDepolamaEvrakId;
@@ -181,13 +174,12 @@ public partial class UrundetayPage : ContentPage
     }
     private async void OnBtnEtiketListesiAdd(object sender, EventArgs e)
     {
-        DevExpress.Maui.CollectionView.DXCollectionView dataGrid = (DevExpress.Maui.CollectionView.DXCollectionView)datagridmiktar;
-        if (dataGrid.CurrentIndex == -1)
+        if (datagridmiktar.CurrentIndex == -1)
         {
             await DisplayAlert("Uyarı", "Lütfen önce listeden mevcut dosyalarımızdan birini seçiniz.", "Tamam");
             return;
         }
-        clsUrunDataMiktar item = (clsUrunDataMiktar)dataGrid.GetItem(dataGrid.CurrentIndex);
+        clsUrunDataMiktar item = (clsUrunDataMiktar)datagridmiktar.GetItem(datagridmiktar.CurrentIndex);
         string rdosyaadi = DataTemplateHelper.GetDepolamaDosyasiAdi(item.DDepolamaEvrakId);
         // The same naming and duplicate rule as the shared file applies here, keyed by the label
         // quantity.
@@ -212,20 +204,19 @@ public partial class UrundetayPage : ContentPage
     }
     private async void OnBtnGCAdd(object sender, EventArgs e)
     {
-        DevExpress.Maui.CollectionView.DXCollectionView dataGrid = (DevExpress.Maui.CollectionView.DXCollectionView)datagridmiktar;
-        if (dataGrid.CurrentIndex == -1)
+        if (datagridmiktar.CurrentIndex == -1)
         {
             await DisplayAlert("Uyarı", "Lütfen önce listeden mevcut dosyalarımızdan birini seçiniz.", "Tamam");
             return;
         }
-        clsUrunDataMiktar item = (clsUrunDataMiktar)dataGrid.GetItem(dataGrid.CurrentIndex);
+        clsUrunDataMiktar item = (clsUrunDataMiktar)datagridmiktar.GetItem(datagridmiktar.CurrentIndex);
         clsDepo dp = new clsDepo();
         dp.DDepolamaEvrakId = item.DDepolamaEvrakId;
         dp.KGDepoId = item.KGDepoId;
         dp.UrunId = _urunId;
-        dp.SKgIslemId = ((DevExpress.Maui.Editors.ComboBoxEdit)EdtGCIslemTuru).SelectedIndex;
+        dp.SKgIslemId = EdtGCIslemTuru.SelectedIndex;
         // Here the quantity is read from the editor's numeric Value, not its text.
-        dp.Miktar = Convert.ToDecimal(((DevExpress.Maui.Editors.NumericEdit)EdtGCMiktar).Value);
+        dp.Miktar = Convert.ToDecimal(EdtGCMiktar.Value);
 
         // The depot, record and operation ids are passed as they are. This service call takes no
         // movement type id.
@@ -245,7 +236,7 @@ public partial class UrundetayPage : ContentPage
         // through to the default, which queries from now to now. Each range ends at the current
         // moment. For example, "Buay" chosen on the 17th runs from the 1st at midnight to now, and
         // "Son 1 Hafta" starts exactly 7×24 hours back.
-        switch (((DevExpress.Maui.Editors.ComboBoxEdit)EdtHareketTarihAraligi).SelectedValue)
+        switch (EdtHareketTarihAraligi.SelectedValue)
         {
             case "Bugün":
                 // Start and end are the same instant. Whether this covers the whole day depends on
@@ -286,8 +277,8 @@ public partial class UrundetayPage : ContentPage
                 bitistarih = DateTime.Now;             
                 break;
         }
-        ((DevExpress.Maui.Editors.DateEdit)EdtHareketTarihbas).DateTime = baslamatarih;
-        ((DevExpress.Maui.Editors.DateEdit)EdtHareketTarihson).DateTime = bitistarih;
+        EdtHareketTarihbas.DateTime = baslamatarih;
+        EdtHareketTarihson.DateTime = bitistarih;
 
         // The date editors are set first so they show the range the list was loaded with.
         GetHareket(baslamatarih,bitistarih);  
