@@ -84,10 +84,10 @@ public partial class MusterihareketiPage : ContentPage
             client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
             client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", GblVrbs.nhuser.Token);
             var response = await client.PostAsync(GblVrbs.nhBaseURL + "musteri/hareket", content);
-            var retval = JsonConvert.DeserializeObject<MusterihrkResponse>(Encoding.UTF8.GetString(await response.Content.ReadAsByteArrayAsync()));
-            datagrid.ItemsSource = retval?.Data;
-            if (retval == null || !retval.Status)
-                await DisplayAlert("Hata", retval?.Error ?? "sorun var", "OK");
+            var musterihrkResponse = JsonConvert.DeserializeObject<MusterihrkResponse>(Encoding.UTF8.GetString(await response.Content.ReadAsByteArrayAsync()));
+            datagrid.ItemsSource = musterihrkResponse?.Data;
+            if (musterihrkResponse == null || !musterihrkResponse.Status)
+                await DisplayAlert("Hata", musterihrkResponse?.Error ?? "sorun var", "OK");
         }
         catch (Exception ex)
         {

@@ -24,7 +24,7 @@ public partial class SevkfisiPage : OnbellekOkumaSayfasi
     protected override async void Ekle(OnbellekurunModel urun)
     {
         await App.nhdatabase.SaveSevkfisiItemAsync(new SevkfisiModel
-            {
+        {
             Stokid = urun.Stokid,
             Barkod = urun.Barkod,
             Urunadi = urun.Urunadi,
