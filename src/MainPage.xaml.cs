@@ -18,7 +18,7 @@ namespace JalvoNix
         private class ReqUrunPageBil
         {
             [Newtonsoft.Json.JsonProperty("page_size")]
-            public int Page_Size { get; set; }
+            public int PageSize { get; set; }
             [Newtonsoft.Json.JsonProperty("versiyon")]
             public int Versiyon { get; set; }
 
@@ -157,7 +157,7 @@ namespace JalvoNix
             // for, via the version read at the start of this method.
             ReqUrunPageBil req = new ReqUrunPageBil()
             {
-                Page_Size = 100,
+                PageSize = 100,
                 Versiyon = sqliteVersiyon,
             };
             using (App.HttpClientHandlerWithSSL handler = new App.HttpClientHandlerWithSSL())
