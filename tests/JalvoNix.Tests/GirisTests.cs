@@ -95,11 +95,11 @@ public class GirisTests : Uygulama
     public void AnaMenu_HerKutuSayfasiniAcar()
     {
         GirisYap();
-        foreach (var (kutu, baslik) in new[] { ("Firmalar", "Firmalar"), ("Ortak Dosya", "Ortak Dosya"), ("Müşteriler", "Müşteriler"),
-                     ("Sayım", "Sayım"), ("Ürünler", "Ürünler"), ("Sevk Fişi", "Sevk Fişi"), ("Günlük Kasa", "Günlük Kasa") })
+        // Each tile's page carries the tile's own text as its title.
+        foreach (var kutu in new[] { "Firmalar", "Ortak Dosya", "Müşteriler", "Sayım", "Ürünler", "Sevk Fişi", "Günlük Kasa" })
         {
             Ekran.Dokun(kutu);
-            Assert.Equal(baslik, Sayfa);
+            Assert.Equal(kutu, Sayfa);
             Ekran.Komut("back");
         }
     }
