@@ -123,7 +123,7 @@ public class Ekran
     string Satir(object satir, DataTemplate sablon)
     {
         if (sablon == null)
-            return satir is string ? (string)satir : string.Join("  ", satir.GetType().GetProperties()
+            return satir is string metin ? metin : string.Join("  ", satir.GetType().GetProperties()
                 .Where(p => p.GetIndexParameters().Length == 0)
                 .Select(p => $"{p.Name}={Bicim(p.GetValue(satir))}"));
         var icerik = sablon.CreateContent();
